@@ -47,7 +47,7 @@ public class LogicRoot : StgPrefabAbs
 
     void Update()
     {
-        if (!isShown || isEnded)
+        if (isEnded)
         {
             return;
         }

@@ -226,7 +226,9 @@ public class LogicGraphTests
         Scene.Root(node, next);
         Scene.Play(5, 0.1f);
 
-        StgZombieBornDealer.zombies[0].Hurt(1000f);
+        ZombieAbs first = StgZombieBornDealer.zombies[0];
+        first.Hurt(1000f);
+        first.Hurt(1000f);
         Assert.False(next.isActive);
         StgZombieBornDealer.zombies[0].Hurt(1000f);
 
@@ -325,6 +327,7 @@ public class LogicGraphTests
         Assert.Equal(new Vector3(6f, 0f, 0f), boss.transform.position);
         Scene.Play(1, 0.5f);
         Assert.False(move.isActive);
+        Assert.Null(root.NotifyBossMoveAttackEnd);
 
         Scene.Play(7, 0.5f);
         Assert.Equal(100f, hero.hp);

@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         internal static List<GameObject> scene = new List<GameObject>();
         internal static List<GameObject> toDestroy = new List<GameObject>();
-        private static Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
+        internal static Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
 
         /// <summary>
         /// One frame: Start for the behaviours that have not started, then Update for all, on active
@@ -68,13 +68,6 @@ namespace UnityEngine
             Time.deltaTime = 0f;
         }
 
-        internal static Object Load(string path)
-        {
-            GameObject prefab;
-            assets.TryGetValue(path, out prefab);
-            return prefab;
-        }
-
         private static List<MonoBehaviour> Behaviours()
         {
             List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -100,7 +93,9 @@ namespace UnityEngine
     {
         public static Object Load(string path)
         {
-            return UnityHost.Load(path);
+            GameObject prefab;
+            UnityHost.assets.TryGetValue(path, out prefab);
+            return prefab;
         }
     }
 
