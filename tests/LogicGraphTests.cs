@@ -258,7 +258,6 @@ public class LogicGraphTests
     private static bool Cleared(bool includeBoss, ZombieAbs lone)
     {
         Scene.Reset();
-        StgZombieBornDealer.zombies.Clear();
         StgZombieBornDealer.zombies.Add(lone);
         ZombieCleanNode clean = Scene.Node<ZombieCleanNode>();
         clean.includeBoss = includeBoss;

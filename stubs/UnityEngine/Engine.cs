@@ -54,7 +54,6 @@ namespace UnityEngine
         /// </summary>
         public static void AddAsset(string path, GameObject prefab)
         {
-            prefab.SetActive(false);
             prefab.Remove();
             assets[path] = prefab;
         }
