@@ -29,7 +29,7 @@ public class PrefabBornNode : LogicNode
             return;
         }
 
-        Transform prefab = Instantiate(t) as Transform;
+        Transform prefab = Instantiate(t);
 
         prefab.position = prefabPosition;
         prefab.eulerAngles = prefabRotation;

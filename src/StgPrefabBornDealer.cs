@@ -74,7 +74,7 @@ public class StgPrefabBornDealer : MonoBehaviour
 			return;
 		}
 		
-		Transform transformTemp = Instantiate(transformPrefab) as Transform;
+		Transform transformTemp = Instantiate(transformPrefab);
 		transformTemp.position = stgEvent.PrefabBornPosition;
 		transformTemp.eulerAngles = stgEvent.PrefabBornEulerAngle;
 		transformTemp.gameObject.SetActive(true);

@@ -32,7 +32,7 @@ public class StgPrefabBornZombieDealer : MonoBehaviour
 	
 	public Transform CreateZombie(Transform prefab)
 	{
-		return (Instantiate(prefab) as Transform);
+		return Instantiate(prefab);
 	}
 	
 	private void Update()
@@ -72,7 +72,7 @@ public class StgPrefabBornZombieDealer : MonoBehaviour
 			return;
 		}
 		
-		Transform transformTemp = Instantiate(transformPrefab) as Transform;
+		Transform transformTemp = Instantiate(transformPrefab);
 		transformTemp.position = stgEvent.PrefabBornPosition;
 		transformTemp.eulerAngles = stgEvent.PrefabBornEulerAngle;
 		transformTemp.gameObject.SetActive(true);

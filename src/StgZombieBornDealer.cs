@@ -73,7 +73,7 @@ public class StgZombieBornDealer : MonoBehaviour
 
     public Transform CreateZombie(Transform prefab)
     {
-        return (Instantiate(prefab) as Transform);
+        return Instantiate(prefab);
     }
 
     public void HandleZombieDie(ZombieAbs zombieAbs)

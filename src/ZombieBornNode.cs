@@ -255,12 +255,12 @@ public class ZombieBornPoolCopyed
 
     public void CreateZombie(System.Action<ZombieAbs> handleZombieDie)
     {
-        Transform t = (Transform)GameObject.Instantiate(PrefabResources.Get("Zombie/" + typeItem.name));
+        Transform t = GameObject.Instantiate(PrefabResources.Get("Zombie/" + typeItem.name));
 
         // Spread up to range on x and z around the wave position, and lifted 0.3 on y.
         t.position = position + new Vector3(Random.Range(-range, range), 0.3f, Random.Range(-range, range));
         // Whole-degree yaw from 0 to 359.
-        t.eulerAngles = new Vector3(0.0f, (float)Random.Range(0, 360), 0.0f);
+        t.eulerAngles = new Vector3(0.0f, Random.Range(0, 360), 0.0f);
 
         ZombieAbs zombieAbs = AddBehaviour(t.gameObject);
         zombieAbs.typeName = typeItem.name;

@@ -103,7 +103,7 @@ internal class ZombieBornPool
 		zombieAbs.typeName = typeItem.name;
 		
 		// 僵尸血量
-		zombieAbs.hp = (int)((float)typeItem.baseHp * (float)behaviourItem.hpAdd * (float)StgZombieBornDealer.hpMul);
+		zombieAbs.hp = (int)(typeItem.baseHp * behaviourItem.hpAdd * StgZombieBornDealer.hpMul);
 		zombieAbs.attackDmg = typeItem.baseDmg * behaviourItem.dmgAdd;
 		zombieAbs.startAttackInterval = typeItem.attackStartInterval;
 		zombieAbs.attackInterval = typeItem.attackInterval;
