@@ -43,11 +43,9 @@ public class PrisonBossAttackNode : LogicNode
             Debug.LogError("Failed JiaYezi");
         }
 
-        int count = path.nodeList.Count;
-
         // An empty path finishes at once. Otherwise the node finishes when the root raises
         // NotifyBossMoveAttackEnd.
-        if (count > 0)
+        if (path.nodeList.Count > 0)
         {
             // The boss receives this node itself, along with the root.
             prisonBoss.MoveToAttack(root, this);

@@ -101,9 +101,8 @@ public class SelectNode : LogicNode
             everyWayList.AddRange(outconnections);
         }
 
-        int resultIndex = 0;
-        CConnection c = everyWayList[resultIndex];
-        everyWayList.RemoveAt(resultIndex);
+        CConnection c = everyWayList[0];
+        everyWayList.RemoveAt(0);
         return c;
     }
 
