@@ -23,8 +23,8 @@ public class StgPrefabBornDealer : MonoBehaviour
 	/// </summary>
 	public static void Start(StgEventAbs stgEvent)
 	{
-		GameObject transformTemp = new GameObject("StgPrefabBornDealer");
-		StgPrefabBornDealer stgPrefabBornDealer = transformTemp.AddComponent<StgPrefabBornDealer>();
+		GameObject dealerObject = new GameObject("StgPrefabBornDealer");
+		StgPrefabBornDealer stgPrefabBornDealer = dealerObject.AddComponent<StgPrefabBornDealer>();
 		stgPrefabBornDealer.stgEvent = stgEvent;
 		
 		if(! stgEvent.isBlock)

@@ -20,8 +20,8 @@ public class StgPrefabBornZombieDealer : MonoBehaviour
 	
 	public static void Start(StgEventAbs stgEvent)
 	{
-		GameObject transformTemp = new GameObject("StgPrefabBornDealer");
-		StgPrefabBornZombieDealer stgPrefabBornZombieDealer = transformTemp.AddComponent<StgPrefabBornZombieDealer>();
+		GameObject dealerObject = new GameObject("StgPrefabBornDealer");
+		StgPrefabBornZombieDealer stgPrefabBornZombieDealer = dealerObject.AddComponent<StgPrefabBornZombieDealer>();
 		stgPrefabBornZombieDealer.stgEvent = stgEvent;
 		
 		if(! stgEvent.isBlock)

@@ -31,8 +31,8 @@ public class StgZombieBornDealer : MonoBehaviour
 
     public static StgZombieBornDealer Start(StgEventAbs stgEvent)
     {
-        GameObject transformTemp = new GameObject("StgZombieBornDealer");
-        StgZombieBornDealer stgZombieBornDealer = transformTemp.AddComponent<StgZombieBornDealer>();
+        GameObject dealerObject = new GameObject("StgZombieBornDealer");
+        StgZombieBornDealer stgZombieBornDealer = dealerObject.AddComponent<StgZombieBornDealer>();
         stgZombieBornDealer.stgEvent = stgEvent;
 
         for (int i = 0; i < stgEvent.WaveCount; ++i)
