@@ -47,6 +47,10 @@ public class ZombieBornNode : TriggerNode
     {
         WaveCount = waves.Count;
 
+        for (int i = 0; i < copyedPool.Count; i++)
+        {
+            totalCount -= copyedPool[i].count - copyedPool[i].nowCount;
+        }
         copyedPool.Clear();
         for (int i = 0; i < WaveCount; i++)
         {
@@ -55,8 +59,8 @@ public class ZombieBornNode : TriggerNode
                 hardValue
                 );
 
-            // totalCount is only ever added to, so each re-entry adds its counts to the earlier
-            // total.
+            // Each re-entry adds its counts to the earlier total, less what the cleared copies
+            // never spawned.
             totalCount += copyed.count;
 
             copyedPool.Add(copyed);
@@ -310,6 +314,12 @@ public class ZombieBornPoolCopyed
             case "WalkerFast":
                 abs = zombieObj.AddComponent<ZombieWalkerFast>();
                 break;
+            case "WalkSlowFixed":
+                abs = zombieObj.AddComponent<ZombieWalkerSlowFixed>();
+                break;
+            case "WalkFastFixed":
+                abs = zombieObj.AddComponent<ZombieWalkerFastFixed>();
+                break;
             case "FatSlow":
                 abs = zombieObj.AddComponent<ZombieFatSlow>();
                 break;
@@ -334,6 +344,12 @@ public class ZombieBornPoolCopyed
                 break;
             case "Fall":
                 abs = zombieObj.AddComponent<ZombieFall>();
+                break;
+            case "FallStand":
+                abs = zombieObj.AddComponent<ZombieFallStand>();
+                break;
+            case "FallCrawl":
+                abs = zombieObj.AddComponent<ZombieFallCrawl>();
                 break;
             case "Lay":
                 abs = zombieObj.AddComponent<ZombieLay>();

@@ -266,6 +266,10 @@ internal class ZombieBornPool
 			zombieAbs = zombieObj.AddComponent<ZombieJiayeziBoss>( );
 			break;
 			
+			case "BossFirehose":
+			zombieAbs = zombieObj.AddComponent<ZombieFirehoseBoss>();
+			break;
+			
 			
 		}
 		

@@ -189,6 +189,13 @@ public class LogicGraphTests
 
         node.hpAddValue.value = 0.01f;
         Assert.Equal(0.1f, node.hardValue);
+
+        foreach (int behaviour in new int[] { 4, 5, 14, 15 })
+        {
+            new ZombieBornPoolCopyed(Scene.Wave(0, behaviour, 1), 1f).CreateZombie(node.HandleZombieDie);
+        }
+        Assert.Equal(new System.Type[] { typeof(ZombieWalkerSlowFixed), typeof(ZombieWalkerFastFixed), typeof(ZombieFallStand), typeof(ZombieFallCrawl) },
+            StgZombieBornDealer.zombies.GetRange(3, 4).ConvertAll(z => z.GetType()));
     }
 
     [Fact]
@@ -196,7 +203,10 @@ public class LogicGraphTests
     {
         HeroController hero = Scene.Hero();
         hero.transform.position = new Vector3(100f, 0f, 0f);
-        ZombieBornNode node = Born(Scene.Wave(0, 2, 1));
+        StgZombieWave wave = Scene.Wave(0, 2, 2);
+        wave.minInterval = 30f;
+        wave.maxInterval = 30f;
+        ZombieBornNode node = Born(wave);
         node.isTrigger = true;
         node.KillAllToNext = true;
         Scene.Root(node);
@@ -214,6 +224,15 @@ public class LogicGraphTests
         Assert.Single(StgZombieBornDealer.zombies);
         Scene.Play(16, 1f);
         Assert.Equal(2, StgZombieBornDealer.zombies.Count);
+
+        Scene.Play(30, 1f);
+        Assert.Equal(3, StgZombieBornDealer.zombies.Count);
+        foreach (ZombieAbs zombie in new List<ZombieAbs>(StgZombieBornDealer.zombies))
+        {
+            Assert.True(node.isActive);
+            zombie.Hurt(1000f);
+        }
+        Assert.False(node.isActive);
     }
 
     [Fact]

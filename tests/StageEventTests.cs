@@ -73,13 +73,15 @@ public class StageEventTests
         Scene.Prop<ShowCountProp>("Cage");
         StgEventPrefabBornZombie stgEvent = Event<StgEventPrefabBornZombie>(false, 0f, "Cage");
         stgEvent.waves.Add(Scene.Wave(0, 2, 2));
+        stgEvent.waves.Add(Scene.Wave(10, 31, 1));
         Scene.Hero(stgEvent);
 
         Scene.Play(4, 0.25f);
 
         StgZombieBornDealer dealer = Assert.Single(Scene.Find<StgZombieBornDealer>());
         Assert.True(dealer.isAddedFromGame);
-        Assert.Equal(2, StgZombieBornDealer.zombies.Count);
+        Assert.Equal(3, StgZombieBornDealer.zombies.Count);
+        Assert.IsType<ZombieFirehoseBoss>(StgZombieBornDealer.zombies[1]);
         Assert.Equal(1, ShowCountProp.shown);
     }
 
