@@ -32,8 +32,8 @@ public class PrisonBossAttackNode : LogicNode
 
     public override void OnUpdateStart()
     {
-        // Needs the current boss to be a ZombiePrisonBoss. Otherwise only an error is logged and
-        // prisonBoss stays unset.
+        // Needs the current boss to be a ZombiePrisonBoss. Otherwise an error is logged and the
+        // node finishes at once, as with an empty path.
         if (LogicRoot.bossInstance != null && LogicRoot.bossInstance is ZombiePrisonBoss)
         {
             prisonBoss = LogicRoot.bossInstance as ZombiePrisonBoss;
@@ -45,7 +45,7 @@ public class PrisonBossAttackNode : LogicNode
 
         // An empty path finishes at once. Otherwise the node finishes when the root raises
         // NotifyBossMoveAttackEnd.
-        if (path.nodeList.Count > 0)
+        if (prisonBoss != null && path.nodeList.Count > 0)
         {
             // The boss receives this node itself, along with the root.
             prisonBoss.MoveToAttack(root, this);
@@ -104,7 +104,7 @@ public class PrisonBossMoveNode : LogicNode
 
         // Same rule as the attack node: an empty path finishes at once, and otherwise the end
         // event finishes it.
-        if (path.nodeList.Count > 0)
+        if (prisonBoss != null && path.nodeList.Count > 0)
         {
             prisonBoss.MoveTo(root, path, startAtLastPosition);
             root.NotifyBossMoveAttackEnd += Finish;

@@ -107,7 +107,7 @@ public class StgPrefabBornZombieDealer : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only releases a blocking event. This dealer's GameObject is left in place.
+	/// Releases a blocking event and destroys this dealer's GameObject.
 	/// </summary>
 	private void BornEnd()
 	{
@@ -115,6 +115,8 @@ public class StgPrefabBornZombieDealer : MonoBehaviour
 		{
 			HeroController.INSTANCE.StartCurrentEvent();
 		}
+		
+		Destroy(gameObject);
 	}
 	
 	private void NotifyZombieBorn()
